@@ -1,0 +1,45 @@
+using System;
+
+namespace ProtoBuf.Serializers
+{
+
+    sealed class UInt32Serializer : IProtoSerializer
+    {
+        private static readonly System.Type expectedType = typeof(uint);
+
+        public UInt32Serializer(ProtoBuf.Meta.TypeModel model)
+        {
+        }
+
+        bool IProtoSerializer.RequiresOldValue
+        {
+            get
+            {
+                return false;
+            }
+        }
+
+        bool IProtoSerializer.ReturnsValue
+        {
+            get
+            {
+                return true;
+            }
+        }
+
+        public Type ExpectedType
+        {
+            get { return expectedType; }
+        }
+
+        public object Read(object value, ProtoReader source)
+        {
+            return source.ReadUInt32();
+        }
+        public void Write(object value, ProtoWriter dest)
+        {
+            ProtoWriter.WriteUInt32((UInt32)value, dest);
+        }
+       
+    }
+}
