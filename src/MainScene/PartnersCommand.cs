@@ -112,7 +112,7 @@ namespace MainScene
                 damage_signal.Dispatch(damage);
             }
 
-            if (pe == GameEvent.PartnersEvent.Start)
+            if (pe == GameEvent.PartnersEvent.Buy)
             {
                 if (hero_model.Buy (partners_model.GetPartnerConfigById (id).startPrice))
                 {

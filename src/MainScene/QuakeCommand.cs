@@ -40,7 +40,7 @@ namespace MainScene
             if (qevent == GameEvent.QuakeEvent.Buy )
             {
                 // The price depends only on how many quakes are already owned.
-                int b = qm.getNextPrice(hero.quakes.Count);
+                long b = qm.getNextPrice(hero.quakes.Count);
 
                 if (hero.BuyQuake(b))
                 {
