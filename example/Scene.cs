@@ -220,9 +220,8 @@ public static class Scene
         fireball.gameObject.AddComponent<Rigidbody2D>();
         fireball.gameObject.AddComponent<CircleCollider2D>();
         fireball.TargetTag = "Monster";
-        fireball.Effect = Child(fireball.gameObject, "Trail");
-        fireball.Effect.AddComponent<ParticleSystem>();
-        fireball.Effect.AddComponent<TrailRenderer>();
+        fireball.Effect = Child(fireball.gameObject, "Effect");
+        Add<ParticleSystem>(fireball.Effect, "Trail").gameObject.AddComponent<TrailRenderer>();
         fireball.Boom = Prefab<ParticleSystem>("Boom").gameObject;
         hae.effect = new[] { fireball.gameObject };
         hae.audio_effect = new[] { hit };
@@ -250,7 +249,6 @@ public static class Scene
         if (t != null)
         {
             t.isOn = !t.isOn;
-            t.onValueChanged.Invoke();
             return null;
         }
         if (!b.interactable)

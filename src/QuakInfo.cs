@@ -70,12 +70,6 @@ public class QuakInfo : MonoBehaviour
             }
 
         }
-        if (level - 1 >= qc.max_level) {
-            if (LanguageSwitching.language == LanguageSwitching.Language.en_us)
-                next_level = "Max Level";
-            if (LanguageSwitching.language == LanguageSwitching.Language.zh_cn)
-                next_level = "已升到最大等级";
-        }
         if (cur_level.Length > 0)
         {
             // Drops the trailing comma left by the loop.
@@ -85,6 +79,12 @@ public class QuakInfo : MonoBehaviour
         if (next_level.Length > 0)
         {
             next_level = next_level.Substring(0, next_level.Length - 1);
+        }
+        if (level - 1 >= qc.max_level) {
+            if (LanguageSwitching.language == LanguageSwitching.Language.en_us)
+                next_level = "Max Level";
+            if (LanguageSwitching.language == LanguageSwitching.Language.zh_cn)
+                next_level = "已升到最大等级";
         }
         if(next_level!= string.Empty){
             if (LanguageSwitching.language == LanguageSwitching.Language.en_us)

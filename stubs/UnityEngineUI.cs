@@ -27,7 +27,20 @@ namespace UnityEngine.UI
 
     public class Toggle : MonoBehaviour
     {
-        public bool isOn;
+        bool on;
+        // 和 Unity 一样，值改变时发出 onValueChanged
+        public bool isOn
+        {
+            get { return on; }
+            set
+            {
+                if (on != value)
+                {
+                    on = value;
+                    onValueChanged.Invoke();
+                }
+            }
+        }
         public UnityEvent onValueChanged = new UnityEvent();
     }
 }

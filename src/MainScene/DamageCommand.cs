@@ -56,6 +56,7 @@ namespace MainScene
                 else {
                     rewardSignal.Dispatch(GameEvent.REWARD_COPPERS, model.RewardCopper * GlobalProperty.GetBuff("17103"));
                 }
+                bool boss = model.isBOSS;
                 model.SmallCheckpoint += 1;
                 // Moving to a new stage is detected by comparing BigCheckpoint before and after
                 // SmallCheckpoint goes up.
@@ -72,7 +73,7 @@ namespace MainScene
                     switchScenesSignal.Dispatch(false);
                     logBigCheckpoint = model.BigCheckpoint;
                 }
-                if (model.isBOSS) {
+                if (boss) {
                     // Sent after a boss dies, with an empty id and 0 as its arguments.
                     partnerSignal.Dispatch(GameEvent.PartnersEvent.BossOnlive, string.Empty, 0);
                 }

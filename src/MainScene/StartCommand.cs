@@ -84,6 +84,7 @@ namespace MainScene
             {	
 				if (File.Exists(Application.persistentDataPath+"/data.db")) {
 					byte[] data=ReadData (Application.persistentDataPath+"/data.db");
+					exception = data == null;
 
 					if (data!=null) {
 						MemoryStream ms = new MemoryStream (data);
