@@ -343,7 +343,6 @@ namespace strange.extensions.context.impl
         public IInjectionBinder injectionBinder { get; set; }
         public ICommandBinder commandBinder { get; set; }
         public IMediationBinder mediationBinder { get; set; }
-        public MonoBehaviour contextView { get; set; }
 
         public MVCSContext(MonoBehaviour view) : this(view, ContextStartupFlags.AUTOMATIC)
         {
@@ -351,7 +350,6 @@ namespace strange.extensions.context.impl
 
         public MVCSContext(MonoBehaviour view, ContextStartupFlags flags)
         {
-            contextView = view;
             firstContext = this;
             injectionBinder = new InjectionBinder();
             addCoreComponents();
