@@ -9,6 +9,11 @@ public class ClickEventTest : MonoBehaviour
         ClickEvent.ClickList += click;
     }
 
+    void OnDestroy()
+    {
+        ClickEvent.ClickList -= click;
+    }
+
     private void click(Vector2 obj)
     {
 		if (jump != null)

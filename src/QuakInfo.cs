@@ -34,15 +34,21 @@ public class QuakInfo : MonoBehaviour
         ReadCacheTexture2D.GetTexture2D("icon_" + qc.id + ".png", out icon_tex);
         if (level == 0)
         {
-            Sprite icon_sp = Sprite.Create(TexColored.Texture2DToGray(icon_tex), new Rect(0, 0, icon_tex.width, icon_tex.height), new Vector2(0.5f, 0.5f), 100);
-            self.Icon.sprite = icon_sp;
+            if (icon_tex != null)
+            {
+                Sprite icon_sp = Sprite.Create(TexColored.Texture2DToGray(icon_tex), new Rect(0, 0, icon_tex.width, icon_tex.height), new Vector2(0.5f, 0.5f), 100);
+                self.Icon.sprite = icon_sp;
+            }
 
             self.Level.text = "Lv 1";
         }
         else
         {
-            Sprite icon_sp = Sprite.Create(icon_tex, new Rect(0, 0, icon_tex.width, icon_tex.height), new Vector2(0.5f, 0.5f), 100);
-            self.Icon.sprite = icon_sp;
+            if (icon_tex != null)
+            {
+                Sprite icon_sp = Sprite.Create(icon_tex, new Rect(0, 0, icon_tex.width, icon_tex.height), new Vector2(0.5f, 0.5f), 100);
+                self.Icon.sprite = icon_sp;
+            }
 
             self.Level.text = "Lv " + level;
         }
@@ -74,8 +80,8 @@ public class QuakInfo : MonoBehaviour
         {
             // Drops the trailing comma left by the loop.
             cur_level = cur_level.Substring(0, cur_level.Length - 1);
-            self.LevelDic.text = cur_level;
         }
+        self.LevelDic.text = cur_level;
         if (next_level.Length > 0)
         {
             next_level = next_level.Substring(0, next_level.Length - 1);

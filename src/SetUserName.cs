@@ -81,32 +81,45 @@ public class SetUserName : MonoBehaviour
 
     /// <summary>
     /// Walks the trie per character; a completed word becomes one asterisk, while characters of an
-    /// unfinished match are dropped.
+    /// unfinished match are kept.
     /// </summary>
     string CheckName(string name)
     {
         string sc = string.Empty;
+        string part = string.Empty;
         Dictionary<string, Key> table = zero_layer;
         foreach (char c in name)
         {
             string s = c.ToString();
+            if (table != zero_layer && !table.ContainsKey(s))
+            {
+                // On a miss the matched characters are kept and the current character is checked
+                // again as a word start.
+                sc += part;
+                part = string.Empty;
+                table = zero_layer;
+            }
             if (table.ContainsKey(s))
             {
                 if (table[s].is_end)
                 {
                     sc += "*"; ;
+                    part = string.Empty;
+                    table = zero_layer;
                 }
-                else table = table[s].next_layer;
+                else
+                {
+                    table = table[s].next_layer;
+                    part += s;
+                }
             }
             else
             {
-                // On a miss the walk restarts at the root without rechecking the current character
-                // as a word start.
                 table = zero_layer;
                 sc += s;
             }
         }
-        return sc;
+        return sc + part;
     }
 
     public static void Show()

@@ -40,6 +40,7 @@ namespace MainScene
 
         int loglevel = 0;
         double logcopper = 0;
+        long logingot = 0;
 
         List<Image> skillList;
         Dictionary<Image, Text> skillopenList;
@@ -297,12 +298,6 @@ namespace MainScene
                         loglevel = 0;
 
                         MoneyIcon.sprite = MoneyIcon_ingot;
-                        if (logcopper >= _pc.startPrice)
-                        {
-                            BuyAndUplevel.interactable = true;
-                        }
-                        else
-                            BuyAndUplevel.interactable = false;
 
                         Icon.color = death_color;
                         // Seconds since ConstantValues.origin, the same reference used for
@@ -313,10 +308,16 @@ namespace MainScene
                         // lowers it by 2.
                         t1 = Math.Floor(t1 / 100);
 
-                        // Abs keeps the label non-negative once the elapsed discount exceeds the
-                        // base price.
-                        int price = Math.Abs((int)(_pr.RevivePrice() - t1));
+                        // The label stays at zero once the elapsed discount exceeds the base
+                        // price.
+                        int price = Math.Max(0, (int)(_pr.RevivePrice() - t1));
                         ButtonPriceText.text = price.ToString();
+                        if (logingot >= price)
+                        {
+                            BuyAndUplevel.interactable = true;
+                        }
+                        else
+                            BuyAndUplevel.interactable = false;
 
                         double time = _pr.ReviveTime();
                         // Remaining revive time in seconds; Abs keeps the countdown positive after
@@ -392,11 +393,16 @@ namespace MainScene
         }
 
         /// <summary>
-        /// Cached copper is the only balance this view checks for enabling buttons.
+        /// Cached copper enables hire and level-up; cached ingots enable revive.
         /// </summary>
         public void UpHeroCopper(double copper)
         {
             logcopper = copper;
+        }
+
+        public void UpHeroIngot(long ingot)
+        {
+            logingot = ingot;
         }
 
         public void ShowPartnerInfo()

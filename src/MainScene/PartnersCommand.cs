@@ -57,9 +57,8 @@ namespace MainScene
                 remainingTime/=100;
                 remainingTime=Math.Floor(remainingTime);
 
-                // Math.Abs turns a discount larger than the base price into a positive cost, not a
-                // free revive.
-                int price=Math.Abs((int)(partners_model.GetPlayerPartner(id).RevivePrice()-remainingTime));
+                // A discount larger than the base price makes the revive free.
+                int price=Math.Max(0,(int)(partners_model.GetPlayerPartner(id).RevivePrice()-remainingTime));
 
                 if (hero_model.BuyProps(price)) {
                     partners_model.GetPlayerPartner (id).Revive ();

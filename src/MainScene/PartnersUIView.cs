@@ -47,6 +47,7 @@ namespace MainScene
             foreach (PartnerUI row in rows.Values)
             {
                 row.UpHeroCopper(hero.copper);
+                row.UpHeroIngot(hero.ingot);
             }
         }
 

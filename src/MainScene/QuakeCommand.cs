@@ -42,10 +42,10 @@ namespace MainScene
                 // The price depends only on how many quakes are already owned.
                 long b = qm.getNextPrice(hero.quakes.Count);
 
-                if (hero.BuyQuake(b))
+                // Nothing is paid once every quake is owned.
+                if (hero.quakes.Count < qm.QuakeNum && hero.BuyQuake(b))
                 {
-                    // Lists the quakes not owned yet; if every quake is owned the list is empty
-                    // and list[0] throws after payment.
+                    // Lists the quakes not owned yet.
                     List<string> list = new List<string>();
                     foreach(string x in qm.AllQuake)
                     {

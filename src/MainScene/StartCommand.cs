@@ -235,80 +235,83 @@ namespace MainScene
 
 		public static void SavePlayerData()
 		{
-			// Stops another save from running while one is in progress; an exception before the
-			// end leaves the lock set.
+			// Stops another save from running while one is in progress; the lock is released even
+			// when the save throws.
 			if (locksave) {
 				return;
 			}
 			locksave = true;
+			try {
 
-			PlayerData.PlayerData pd = new PlayerData.PlayerData ();
-			pd.exitTime = (DateTime.Now - ConstantValues.origin).TotalSeconds;
-			pd.level = hero_model.level;
-			pd.copper = hero_model.copper;
-			pd.ingot = hero_model.ingot;
-			pd.quakeBit = hero_model.quakebit;
+				PlayerData.PlayerData pd = new PlayerData.PlayerData ();
+				pd.exitTime = (DateTime.Now - ConstantValues.origin).TotalSeconds;
+				pd.level = hero_model.level;
+				pd.copper = hero_model.copper;
+				pd.ingot = hero_model.ingot;
+				pd.quakeBit = hero_model.quakebit;
 
-			PlayerData.Partners partner;
-			foreach (string p in hero_model.openPartners) {
-				partner = new PlayerData.Partners ();
-				IPartners ipt = partners_model.GetPlayerPartner (p);
-				partner.id = ipt.id;
-				partner.level = ipt.level;
-				partner.resetLevel = ipt.resetlevel;
-				partner.isDeath = ipt.isDeath;
-				partner.deathTime = ipt.DeathTime;
-				pd.partners.Add (partner);
-			}
-
-			PlayerData.SkillLevel sklevel;
-			foreach (string id in hero_model.skillLevel.Keys) {
-				sklevel = new PlayerData.SkillLevel ();
-				sklevel.id = id;
-				sklevel.level = hero_model.skillLevel [id];
-				if (skill_model.UseTime.ContainsKey (id)) {
-					sklevel.useTime = (int)(skill_model.UseTime [id] - ConstantValues.origin).TotalSeconds;
-				} else {
-					sklevel.useTime = 0;
+				PlayerData.Partners partner;
+				foreach (string p in hero_model.openPartners) {
+					partner = new PlayerData.Partners ();
+					IPartners ipt = partners_model.GetPlayerPartner (p);
+					partner.id = ipt.id;
+					partner.level = ipt.level;
+					partner.resetLevel = ipt.resetlevel;
+					partner.isDeath = ipt.isDeath;
+					partner.deathTime = ipt.DeathTime;
+					pd.partners.Add (partner);
 				}
-				pd.skillLevel.Add (sklevel);
+
+				PlayerData.SkillLevel sklevel;
+				foreach (string id in hero_model.skillLevel.Keys) {
+					sklevel = new PlayerData.SkillLevel ();
+					sklevel.id = id;
+					sklevel.level = hero_model.skillLevel [id];
+					if (skill_model.UseTime.ContainsKey (id)) {
+						sklevel.useTime = (int)(skill_model.UseTime [id] - ConstantValues.origin).TotalSeconds;
+					} else {
+						sklevel.useTime = 0;
+					}
+					pd.skillLevel.Add (sklevel);
+				}
+
+				PlayerData.QuakeLevel qulevel;
+				foreach (string id in hero_model.quakeLevel.Keys) {
+					qulevel = new PlayerData.QuakeLevel();
+					qulevel.id = id;
+					qulevel.level = hero_model.quakeLevel [id];
+					pd.quakeLevel.Add (qulevel);
+				}
+
+				PlayerData.Props propsd;
+				foreach (string id in props_model.logEndTime.Keys) {
+					propsd = new PlayerData.Props ();
+					propsd.id = id;
+					propsd.endTime = (int)(props_model.logEndTime [id] - ConstantValues.origin).TotalSeconds;
+					pd.props.Add (propsd);
+				}
+
+				pd.monsterID = monster_model.id;
+				pd.exitMiniCP = monster_model.SmallCheckpoint;
+				pd.exitBigCP = monster_model.BigCheckpoint;
+
+				pd.version = "0.0.1";
+				pd.name = UserName;
+				pd.s_id = ServerIO.id;
+				pd.first = first;
+
+				MemoryStream ms = new MemoryStream ();
+
+				Serializer.Serialize<PlayerData.PlayerData> (ms, pd);
+
+
+				// The file is written to a side file first and copied over only when the write
+				// succeeded, so a failed write does not reach data.db.
+				if (WriteData (Application.persistentDataPath+ "/data.db.new", ms.ToArray ()))
+					File.Copy (Application.persistentDataPath + "/data.db.new", Application.persistentDataPath+"/data.db", true);
+			} finally {
+				locksave = false;
 			}
-
-			PlayerData.QuakeLevel qulevel;
-			foreach (string id in hero_model.quakeLevel.Keys) {
-				qulevel = new PlayerData.QuakeLevel();
-				qulevel.id = id;
-				qulevel.level = hero_model.quakeLevel [id];
-				pd.quakeLevel.Add (qulevel);
-			}
-
-			PlayerData.Props propsd;
-			foreach (string id in props_model.logEndTime.Keys) {
-				propsd = new PlayerData.Props ();
-				propsd.id = id;
-				propsd.endTime = (int)(props_model.logEndTime [id] - ConstantValues.origin).TotalSeconds;
-				pd.props.Add (propsd);
-			}
-
-			pd.monsterID = monster_model.id;
-			pd.exitMiniCP = monster_model.SmallCheckpoint;
-			pd.exitBigCP = monster_model.BigCheckpoint;
-
-			pd.version = "0.0.1";
-			pd.name = UserName;
-			pd.s_id = ServerIO.id;
-			pd.first = first;
-
-			MemoryStream ms = new MemoryStream ();
-
-			Serializer.Serialize<PlayerData.PlayerData> (ms, pd);
-
-
-			// The file is written to a side file first and then copied over, so a failed write
-			// does not leave a half-written data.db.
-			WriteData (Application.persistentDataPath+ "/data.db.new", ms.ToArray ());
-			File.Copy (Application.persistentDataPath + "/data.db.new", Application.persistentDataPath+"/data.db", true);
-			locksave = false;
 		}
 
         private static byte[] ReadData(string path)
@@ -331,7 +334,7 @@ namespace MainScene
             }
             return null;
         }
-        private static void WriteData(string path, byte[] data)
+        private static bool WriteData(string path, byte[] data)
         {
             try
             {
@@ -343,11 +346,13 @@ namespace MainScene
                         writer.Flush();
                     }
                 }
+                return true;
             }
             catch (Exception e)
             {
                 Debug.Log(e);
             }
+            return false;
         }
 
         private static byte[] AesEncryptor(byte[] bsFile, string password)

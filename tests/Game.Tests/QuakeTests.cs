@@ -45,6 +45,9 @@ public class QuakeTests : SceneTest
         Assert.Equal("Lv " + (q.max_level + 1), Text(Info + "Level"));
         Assert.Equal(q.name, Text(Info + "Name"));
         Assert.Equal("下一级:\n  已升到最大等级", Text(Info + "NextLevelDic"));
+        QuakInfo.Show(q, 0);
+        Assert.Equal("Lv 1", Text(Info + "Level"));
+        Assert.Equal(string.Empty, Text(Info + "LevelDic"));
     }
 
     [Fact]
@@ -69,6 +72,8 @@ public class QuakeTests : SceneTest
         Assert.Equal(100, Hero.quakebit);
         Assert.Equal(new[] { "18101", "18102", "18103" }, Hero.quakes.OrderBy(x => x));
         Assert.NotNull(Scene.Click("Main/Quake/Buy"));
+        Model<QuakeSignal>().Dispatch(GameEvent.QuakeEvent.Buy, "");
+        Assert.Equal(100, Hero.quakebit);
         Assert.Equal(2.0, GlobalProperty.GetBuff("18101", "17201"));
         Assert.Equal(6.0, TapDamage());
         Click("Main/Quake/18101/Icon");

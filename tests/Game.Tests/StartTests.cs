@@ -55,8 +55,9 @@ public class StartTests : SceneTest
         Start();
         Assert.Equal("x*", NameShown("xfuck"));
         Assert.Equal("abcde", NameShown("abcdefg"));
-        // the letters of an unfinished banned word are dropped (CheckName)
-        Assert.Equal("xy", NameShown("xfucy"));
+        Assert.Equal("xfucy", NameShown("xfucy"));
+        Assert.Equal("**", NameShown("傻逼傻逼"));
+        Assert.Equal("f*", NameShown("ffuck"));
         SetUserName.Show();
         Input("ab");
         Input(string.Empty);
