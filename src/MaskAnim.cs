@@ -59,7 +59,7 @@ public class MaskAnim : MonoBehaviour {
     /// <summary>
     /// back_x
     /// </summary>
-    void bv()
+    void BackX()
     {
         // Does the same as the slide-out and fade-out part of PlayAnim.
         L.GetComponent<RectTransform>().DOAnchorPos(L_xy, 1f);
@@ -81,7 +81,7 @@ public class MaskAnim : MonoBehaviour {
     /// <summary>
     /// back
     /// </summary>
-    void bw()
+    void Back()
     {
             // Skips the slide and only fades the text and mask, then disables the object.
             text.DOColor(Color.clear, 0.5f)
@@ -99,7 +99,7 @@ public class MaskAnim : MonoBehaviour {
     /// <summary>
     /// hide text
     /// </summary>
-    void bx()
+    void HideText()
     {
         // Hides the text at once with no tween.
         text.color = Color.clear;
@@ -109,7 +109,7 @@ public class MaskAnim : MonoBehaviour {
     /// <summary>
     /// hide image
     /// </summary>
-    void bz()
+    void HideImage()
     {
         // Clears the mask and disables the object with no fade.
         mask.color = Color.clear;
