@@ -1,4 +1,5 @@
 using UnityEngine;
+using MainScene;
 
 public class ShowGetCopperText : MonoBehaviour {
     public static double getCopper;
@@ -14,8 +15,8 @@ public class ShowGetCopperText : MonoBehaviour {
         }
 
         // Above one million the value switches to exponent notation, so larger amounts stay short.
-        if (getCopper > 1000000) {
-            s = m.ToString("#.##e+0");
+        if (getCopper > ConstantValues.SWITCHING_NUMBER_DISPLAY) {
+            s = m.ToString(ConstantValues.SCIENTIFIC_NOTATION);
         } else {
             s = (System.Math.Floor(m)).ToString();
         }

@@ -51,10 +51,10 @@ namespace MainScene
                 {
                     // Boss and normal kills use different buff keys, and the multiplier is 1 when
                     // no buff is set.
-                    rewardSignal.Dispatch(GameEvent.REWARD_COPPERS, model.RewardCopper * GlobalProperty.GetBuff("17104"));
+                    rewardSignal.Dispatch(GameEvent.REWARD_COPPERS, model.RewardCopper * GlobalProperty.GetBuff(GeneralProperty.prop_17104));
                 }
                 else {
-                    rewardSignal.Dispatch(GameEvent.REWARD_COPPERS, model.RewardCopper * GlobalProperty.GetBuff("17103"));
+                    rewardSignal.Dispatch(GameEvent.REWARD_COPPERS, model.RewardCopper * GlobalProperty.GetBuff(GeneralProperty.prop_17103));
                 }
                 bool boss = model.isBOSS;
                 model.SmallCheckpoint += 1;
@@ -65,7 +65,7 @@ namespace MainScene
 
                     // Past stage 60, every fifth stage gives one quake bit, so 65 and 70 each give
                     // one and 61 gives none.
-                    if (model.BigCheckpoint > 60 && (model.BigCheckpoint - 60) % 5 == 0)
+                    if (model.BigCheckpoint > ConstantValues.QUAKEBIT_REWARD_CHECKPOINT && (model.BigCheckpoint - ConstantValues.QUAKEBIT_REWARD_CHECKPOINT) % 5 == 0)
                     {
                         hmodel.UpQuakebit(1L);
                     }

@@ -28,30 +28,30 @@ namespace MainScene
                 double damage=0;
                 // A roll above the crit threshold is a normal hit, so the crit chance in percent
                 // is critProbability scaled up by buff 17203, e.g. 10 with a 50 buff gives 15.
-                if (UnityEngine.Random.Range(0, 100) > heromodel.critProbability* (1 + GlobalProperty.GetBuff("17203")/100))
+                if (UnityEngine.Random.Range(0, 100) > heromodel.critProbability* (1 + GlobalProperty.GetBuff(GeneralProperty.prop_17203)/100))
                 {
                     damage=heromodel.damage;
                 }
                 else
                 {
-                    damage = heromodel.damage * heromodel.critdamage * GlobalProperty.GetBuff("17204");
+                    damage = heromodel.damage * heromodel.critdamage * GlobalProperty.GetBuff(GeneralProperty.prop_17204);
                 }
 
                 // Buff 17201 is added to 1 here, unlike the crit multiplier above, which is
                 // applied as a raw factor.
-                damage*= 1 + GlobalProperty.GetBuff("17201");
+                damage*= 1 + GlobalProperty.GetBuff(GeneralProperty.prop_17201);
                 damageSignal.Dispatch (damage);
 
-                if (GlobalProperty.GetBuff("17706")>1)
+                if (GlobalProperty.GetBuff(GeneralProperty.prop_17706)>1)
                 {
-                    heromodel.UpCopper(mmodel.RewardCopper*(GlobalProperty.GetBuff("17706")/100));
+                    heromodel.UpCopper(mmodel.RewardCopper*(GlobalProperty.GetBuff(GeneralProperty.prop_17706)/100));
                     MonsterView.sBoomEffect();
                 }
                
 				// Damage above one million is shown in scientific notation, so 2500000 reads as
 				// "2.5e+6".
 				if (damage > ConstantValues.SWITCHING_NUMBER_DISPLAY) {
-					DamageFloatText.TextInfoHit (0, null, damage.ToString("#.##e+0") );
+					DamageFloatText.TextInfoHit (0, null, damage.ToString(ConstantValues.SCIENTIFIC_NOTATION) );
 				} else {
 					DamageFloatText.TextInfoHit (0, null,Math.Ceiling( damage).ToString() );
 				}

@@ -143,15 +143,15 @@ namespace MainScene
                         string damage_str;
                         // Values above one million switch to scientific notation, e.g. 2500000
                         // shows as 2.5e+6.
-                        if (_pc.startDPS > 1000000)
+                        if (_pc.startDPS > ConstantValues.SWITCHING_NUMBER_DISPLAY)
                         {
-                            damage_str = string.Empty + _pc.startDPS.ToString("#.##e+0");
+                            damage_str = string.Empty + _pc.startDPS.ToString(ConstantValues.SCIENTIFIC_NOTATION);
                         }
                         else damage_str = string.Empty + Math.Round(_pc.startDPS);
 
-                        if (_pc.startPrice > 1000000)
+                        if (_pc.startPrice > ConstantValues.SWITCHING_NUMBER_DISPLAY)
                         {
-                            ButtonPriceText.text = _pc.startPrice.ToString("#.##e+0");
+                            ButtonPriceText.text = _pc.startPrice.ToString(ConstantValues.SCIENTIFIC_NOTATION);
                             if (LanguageSwitching.language == LanguageSwitching.Language.en_us)
                                 NextDPS.text = "Recruit +" + damage_str + " ATK";
                             if (LanguageSwitching.language == LanguageSwitching.Language.zh_cn)
@@ -194,9 +194,9 @@ namespace MainScene
                         // is reset to 0 on death so the view is rebuilt after revival.
                         if (loglevel != _pr.level)
                         {
-                            if (_pr.upmoney > 1000000)
+                            if (_pr.upmoney > ConstantValues.SWITCHING_NUMBER_DISPLAY)
                             {
-                                ButtonPriceText.text = _pr.upmoney.ToString("#.##e+0");
+                                ButtonPriceText.text = _pr.upmoney.ToString(ConstantValues.SCIENTIFIC_NOTATION);
                             }
                             else
                             {
@@ -210,22 +210,22 @@ namespace MainScene
                             double partner_dps = _pr.damage;
                             // Both current and next damage get the same global and per-companion
                             // multipliers so the shown gain matches what the buffs produce.
-                            partner_dps *= GlobalProperty.GetBuff("17601");
-                            partner_dps *= GlobalProperty.GetBuff(_pr.id, "17303");
+                            partner_dps *= GlobalProperty.GetBuff(GeneralProperty.prop_17601);
+                            partner_dps *= GlobalProperty.GetBuff(_pr.id, GeneralProperty.prop_17303);
 
                             double partner_next_dps = _pr.next_damage;
-                            partner_next_dps *= GlobalProperty.GetBuff("17601");
-                            partner_next_dps *= GlobalProperty.GetBuff(_pr.id, "17303");
+                            partner_next_dps *= GlobalProperty.GetBuff(GeneralProperty.prop_17601);
+                            partner_next_dps *= GlobalProperty.GetBuff(_pr.id, GeneralProperty.prop_17303);
                             
-                            if (partner_dps > 1000000)
+                            if (partner_dps > ConstantValues.SWITCHING_NUMBER_DISPLAY)
                             {
                                 if (LanguageSwitching.language == LanguageSwitching.Language.en_us) {
-                                    DPS.text = partner_dps.ToString("#.##e+0");
-                                    NextDPS.text = "Next Level +" + (partner_next_dps - partner_dps).ToString("#.##e+0") + "ATK";
+                                    DPS.text = partner_dps.ToString(ConstantValues.SCIENTIFIC_NOTATION);
+                                    NextDPS.text = "Next Level +" + (partner_next_dps - partner_dps).ToString(ConstantValues.SCIENTIFIC_NOTATION) + "ATK";
                                 }
                                 if (LanguageSwitching.language == LanguageSwitching.Language.zh_cn) {
-                                    DPS.text = partner_dps.ToString("#.##e+0");
-                                    NextDPS.text = "下一级 +" + (partner_next_dps - partner_dps).ToString("#.##e+0") + "伤害";
+                                    DPS.text = partner_dps.ToString(ConstantValues.SCIENTIFIC_NOTATION);
+                                    NextDPS.text = "下一级 +" + (partner_next_dps - partner_dps).ToString(ConstantValues.SCIENTIFIC_NOTATION) + "伤害";
                                 }                        
                             }
                             else
@@ -441,9 +441,9 @@ namespace MainScene
                     {
                         mult_up_10.Show();
 
-                        if (temp_m10 > 1000000)
+                        if (temp_m10 > ConstantValues.SWITCHING_NUMBER_DISPLAY)
                         {
-                            mult_up_10.Price.text = temp_m10.ToString("#.##e+0");
+                            mult_up_10.Price.text = temp_m10.ToString(ConstantValues.SCIENTIFIC_NOTATION);
                         }
                         else
                         {
@@ -456,9 +456,9 @@ namespace MainScene
                     {
                         mult_up_100.Show();
 
-                        if (temp_m100 > 1000000)
+                        if (temp_m100 > ConstantValues.SWITCHING_NUMBER_DISPLAY)
                         {
-                            mult_up_100.Price.text = temp_m100.ToString("#.##e+0");
+                            mult_up_100.Price.text = temp_m100.ToString(ConstantValues.SCIENTIFIC_NOTATION);
                         }
                         else
                         {
@@ -506,8 +506,8 @@ namespace MainScene
 
         void UpdateMultPrice(MultUpdate mu, double hm)
         {
-            if (hm > 1000000)
-                mu.Price.text = hm.ToString("#.##e+0");
+            if (hm > ConstantValues.SWITCHING_NUMBER_DISPLAY)
+                mu.Price.text = hm.ToString(ConstantValues.SCIENTIFIC_NOTATION);
             else
                 mu.Price.text = Math.Round(hm).ToString();
         }

@@ -38,7 +38,7 @@ namespace MainScene
                 foreach(var pid in ids)
                 {
                     //全局下常驻buff影响死亡几率
-                    if (UnityEngine.Random.Range(0, 1000)< partners_model.GetPartnerConfigById(pid).deathChance*GlobalProperty.GetBuff ("17302"))
+                    if (UnityEngine.Random.Range(0, 1000)< partners_model.GetPartnerConfigById(pid).deathChance*GlobalProperty.GetBuff (GeneralProperty.prop_17302))
                     {
                         partners_model.GetPlayerPartner (pid).setDeath ();
                         hero_model.deathPartners.Add (pid);
@@ -83,31 +83,31 @@ namespace MainScene
 
                 // Partner crit chance is in percent, scaled by two global buffs; a roll above it
                 // is a normal hit.
-                if (UnityEngine.Random.Range(0, 100) >config.critChance*GlobalProperty.GetBuff("17306")*GlobalProperty.GetBuff("17602"))
+                if (UnityEngine.Random.Range(0, 100) >config.critChance*GlobalProperty.GetBuff(GeneralProperty.prop_17306)*GlobalProperty.GetBuff(GeneralProperty.prop_17602))
                 {
                     if (monster_model.isBOSS)
                     {
                         // Boss damage gets buff 17307 on top of the normal-hit buff 17601.
-                        damage = p.damage_Boss*GlobalProperty.GetBuff(id,"17307")*GlobalProperty.GetBuff("17601");
+                        damage = p.damage_Boss*GlobalProperty.GetBuff(id,GeneralProperty.prop_17307)*GlobalProperty.GetBuff(GeneralProperty.prop_17601);
                     }
                     else
                     {
-                        damage = p.damage*GlobalProperty.GetBuff("17601");
+                        damage = p.damage*GlobalProperty.GetBuff(GeneralProperty.prop_17601);
                     }
                 }
                 else
                 {
                     if (monster_model.isBOSS)
                     {
-                        damage = p.damage_Boss * config.critMagn*GlobalProperty.GetBuff(id,"17305") *GlobalProperty.GetBuff(id,"17307")*GlobalProperty.GetBuff("17603");
+                        damage = p.damage_Boss * config.critMagn*GlobalProperty.GetBuff(id,GeneralProperty.prop_17305) *GlobalProperty.GetBuff(id,GeneralProperty.prop_17307)*GlobalProperty.GetBuff(GeneralProperty.prop_17603);
                     }
                     else
                     {
-                        damage = p.damage * config.critMagn*GlobalProperty.GetBuff(id,"17305") *GlobalProperty.GetBuff("17603");
+                        damage = p.damage * config.critMagn*GlobalProperty.GetBuff(id,GeneralProperty.prop_17305) *GlobalProperty.GetBuff(GeneralProperty.prop_17603);
                     }
                 }
                 // Buff 17303 is per partner and applies to both crit and normal hits.
-                damage*=GlobalProperty.GetBuff(id,"17303");
+                damage*=GlobalProperty.GetBuff(id,GeneralProperty.prop_17303);
                 damage_signal.Dispatch(damage);
             }
 
@@ -128,12 +128,12 @@ namespace MainScene
             {
                 // The single-level price comes from upmoney and the multi-level price from
                 // multiUpMoney; both are scaled by buff 17308.
-                if (uplevel == 1&&hero_model.Buy (partners_model.GetPlayerPartner (id).upmoney*GlobalProperty.GetBuff(id,"17308")))
+                if (uplevel == 1&&hero_model.Buy (partners_model.GetPlayerPartner (id).upmoney*GlobalProperty.GetBuff(id,GeneralProperty.prop_17308)))
                 {
                     partners_model.GetPlayerPartner (id).UpLevel (uplevel);
                 }
 
-                if (uplevel > 1&&hero_model.Buy (partners_model.GetPlayerPartner (id).multiUpMoney(uplevel)*GlobalProperty.GetBuff(id,"17308")))
+                if (uplevel > 1&&hero_model.Buy (partners_model.GetPlayerPartner (id).multiUpMoney(uplevel)*GlobalProperty.GetBuff(id,GeneralProperty.prop_17308)))
                 {
                     partners_model.GetPlayerPartner (id).UpLevel (uplevel);
                 }

@@ -57,7 +57,7 @@ namespace MainScene
                         // Buff 17302 scales the partner death chance, so -100 here should switch
                         // deaths off for 24 hours.
                         props.logEndTime[id]=System.DateTime.Now + new System.TimeSpan(24, 0, 0);
-                        GlobalProperty.UpdateBuff(id, "17302", -100);
+                        GlobalProperty.UpdateBuff(id, GeneralProperty.prop_17302, -100);
                     }
 
                     break;

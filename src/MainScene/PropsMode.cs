@@ -27,7 +27,7 @@ namespace MainScene
                 logEndTime[e.Key] = e.Value;
             // A running 16104 keeps partners from dying, as PropsCommand set it.
             if (PropsStatus("16104"))
-                GlobalProperty.UpdateBuff("16104", "17302", -100);
+                GlobalProperty.UpdateBuff("16104", GeneralProperty.prop_17302, -100);
             else
                 GlobalProperty.CleanBindIdBuff("16104");
         }

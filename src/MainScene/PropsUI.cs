@@ -55,8 +55,8 @@ namespace MainScene
                     // Displayed amount grows exponentially with BigCheckpoint, e.g. 0 gives 1892
                     // and 5 gives about 19760.
                     double price = 1891.5 * Math.Exp(0.4688 * monster.BigCheckpoint);
-                    if (price > 1000000)
-                        BuyNumber.text = Math.Round(price).ToString("#.##e+0");
+                    if (price > ConstantValues.SWITCHING_NUMBER_DISPLAY)
+                        BuyNumber.text = Math.Round(price).ToString(ConstantValues.SCIENTIFIC_NOTATION);
                     else
                         BuyNumber.text = Math.Round(price).ToString();
                 }
