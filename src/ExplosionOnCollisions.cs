@@ -29,12 +29,12 @@ public class ExplosionOnCollisions : MonoBehaviour {
             // once, so the visible parts can fade during the one-second delay before removal.
             foreach (Transform child in Effect.transform)
             {
-                ParticleSystem just = child.GetComponent<ParticleSystem>();
-                if (just != null)
+                ParticleSystem particle = child.GetComponent<ParticleSystem>();
+                if (particle != null)
                 {
-                    just.Stop();
-                    just.enableEmission = false;
-                    just.loop = false;
+                    particle.Stop();
+                    particle.enableEmission = false;
+                    particle.loop = false;
                 }
 
                 TrailRenderer trail = child.GetComponent<TrailRenderer>();

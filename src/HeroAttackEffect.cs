@@ -13,12 +13,12 @@ public class HeroAttackEffect : MonoBehaviour
         // at the same index.
         if (index < effect.Length && index >= 0)
         {
-            var ifs=GameObject.Instantiate(effect[index]);
-            ifs.transform.localScale = Scale;
-            ifs.transform.Rotate(Rotate);
-            ifs.transform.position = transform.position+Offect;
+            var instance=GameObject.Instantiate(effect[index]);
+            instance.transform.localScale = Scale;
+            instance.transform.Rotate(Rotate);
+            instance.transform.position = transform.position+Offect;
             // Each spawned effect is removed after 5 seconds whatever it contains.
-            GameObject.Destroy(ifs,5f);
+            GameObject.Destroy(instance,5f);
 
             if (index < audio_effect.Length && index >= 0)
             {

@@ -103,7 +103,7 @@ public class SetUserName : MonoBehaviour
             {
                 if (table[s].is_end)
                 {
-                    sc += "*"; ;
+                    sc += "*";
                     part = string.Empty;
                     table = zero_layer;
                 }

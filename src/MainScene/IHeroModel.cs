@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace MainScene
 { 
-    //主角ictlevel模型接口
+    //主角模型接口
     public interface IHeroModel
     {
         int level { get; }//人物等级 
@@ -55,7 +55,7 @@ namespace MainScene
         /// </summary>
         bool BuyQuake(long bit);
         /// <summary>
-        /// 购买bosslevel等级所需元宝
+        /// 购买道具所需元宝
         /// </summary>
         bool BuyProps(long ig);
         /// <summary>

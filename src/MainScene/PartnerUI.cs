@@ -303,14 +303,14 @@ namespace MainScene
                         // Seconds since ConstantValues.origin, the same reference used for
                         // DeathTime.
                         TimeSpan now = System.DateTime.Now - ConstantValues.origin;
-                        double t1 = now.TotalSeconds - _pr.DeathTime;
+                        double elapsed = now.TotalSeconds - _pr.DeathTime;
                         // Revive price drops by one for every 100 seconds dead, e.g. 250 s dead
                         // lowers it by 2.
-                        t1 = Math.Floor(t1 / 100);
+                        elapsed = Math.Floor(elapsed / 100);
 
                         // The label stays at zero once the elapsed discount exceeds the base
                         // price.
-                        int price = Math.Max(0, (int)(_pr.RevivePrice() - t1));
+                        int price = Math.Max(0, (int)(_pr.RevivePrice() - elapsed));
                         ButtonPriceText.text = price.ToString();
                         if (logingot >= price)
                         {
@@ -324,11 +324,9 @@ namespace MainScene
                         // it has passed.
                         double eta = time - (((System.DateTime.Now - ConstantValues.origin).TotalSeconds) - _pr.DeathTime);
                         eta = Math.Abs(eta);
-                        DateTime t = DateTime.MinValue;
-                        DateTime dtime;
                         // Formatting through DateTime only shows minutes and seconds, so waits of
                         // an hour or more wrap.
-                        dtime = t.Add(new TimeSpan(0, 0, 0, (int)eta));
+                        DateTime dtime = DateTime.MinValue.Add(new TimeSpan(0, 0, 0, (int)eta));
                         if (LanguageSwitching.language == LanguageSwitching.Language.en_us) {
                             DPS.text = "Revive time:" + dtime.ToString(@"mm\:ss");
                             NextDPS.text = "Revive";

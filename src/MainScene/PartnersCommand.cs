@@ -51,14 +51,14 @@ namespace MainScene
             {
 			
                 // Seconds since the partner died, measured from the same origin as DeathTime.
-                double remainingTime=(System.DateTime.Now-ConstantValues.origin).TotalSeconds-partners_model.GetPlayerPartner(id).DeathTime;
+                double elapsedTime=(System.DateTime.Now-ConstantValues.origin).TotalSeconds-partners_model.GetPlayerPartner(id).DeathTime;
                 // Every full 100 seconds dead takes one ingot off the price, e.g. 350 seconds
                 // takes off 3.
-                remainingTime/=100;
-                remainingTime=Math.Floor(remainingTime);
+                elapsedTime/=100;
+                elapsedTime=Math.Floor(elapsedTime);
 
                 // A discount larger than the base price makes the revive free.
-                int price=Math.Max(0,(int)(partners_model.GetPlayerPartner(id).RevivePrice()-remainingTime));
+                int price=Math.Max(0,(int)(partners_model.GetPlayerPartner(id).RevivePrice()-elapsedTime));
 
                 if (hero_model.BuyProps(price)) {
                     partners_model.GetPlayerPartner (id).Revive ();
